@@ -9,25 +9,22 @@ using Xunit;
 // The engine stand-in is static, so the tests run one at a time, each from an empty scene.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class SceneTest
+public class JobTests
 {
-    protected SceneTest()
+    public JobTests()
     {
         Engine.Reset();
         PlayerPrefs.DeleteAll();
         Input.touches.Clear();
     }
 
-    protected static GameObject Place(string name, float x, float y)
+    private static GameObject Place(string name, float x, float y)
     {
         var o = new GameObject(name);
         o.transform.position = new Vector3(x, y, 0f);
         return o;
     }
-}
 
-public class JobTests : SceneTest
-{
     [Fact]
     public void BackScrollMovesLeftAndJumpsBack()
     {
