@@ -51,7 +51,7 @@ public static class Engine
                 Resume(r);
             }
         }
-        Touch();
+        ReportContacts();
 
         foreach (var o in destroyed.ToList())
         {
@@ -104,7 +104,7 @@ public static class Engine
     }
 
     // Two colliders whose circles begin to overlap get OnCollisionEnter2D, once per contact.
-    private static void Touch()
+    private static void ReportContacts()
     {
         var colliders = objects.Select(o => o.GetComponent<CircleCollider2D>()).Where(c => c != null).ToList();
         var now = new HashSet<(GameObject, GameObject)>();
