@@ -68,9 +68,9 @@ public static class Example
     private static void Hold(float x, int frames)
     {
         Input.mousePosition = new Vector3(x, 0f, 0f);
+        Input.mouseHeld[0] = Application.isEditor;
         for (int i = 0; i < frames; i++)
         {
-            Input.mouseHeld[0] = Application.isEditor;
             Input.touches.Clear();
             if (!Application.isEditor)
             {
