@@ -96,11 +96,10 @@ public class InputUtility
         {
             if (Input.touchCount <= 0) return Vector3.zero;
 
-            // Index is compared with fingerId, not the position in the touch list, so callers
-            // passing 0..count-1 can miss touches whose finger ids are larger.
+            // Index is the position in the touch list, as callers pass 0..count-1.
             var touch = Enumerable.Range(0, Input.touchCount)
                             .Select(i => Input.GetTouch(i))
-                            .Where(touch => touch.fingerId == index);
+                            .Where((touch, i) => i == index);
             if (!touch.Any()) return Vector3.zero;
 
             var t0 = touch.First();
@@ -115,7 +114,7 @@ public class InputUtility
 
             var touch = Enumerable.Range(0, Input.touchCount)
                             .Select(i => Input.GetTouch(i))
-                            .Where(touch => touch.fingerId == index);
+                            .Where((touch, i) => i == index);
             if (!touch.Any()) return TouchState.None;
 
             // Canceled falls outside Began to Ended and has no named TouchState value.

@@ -74,16 +74,17 @@ public class JobTests
     }
 
     [Fact]
-    public void OnADeviceTouchesAreMatchedByFingerId()
+    public void OnADeviceTouchesAreReadByTheirPlaceInTheList()
     {
-        Input.touches.Add(new Touch { fingerId = 2, position = new Vector2(10f, 20f), phase = TouchPhase.Moved });
-        Input.touches.Add(new Touch { fingerId = 0, phase = TouchPhase.Canceled });
+        // The first finger has lifted: the one left keeps finger id 1.
+        Input.touches.Add(new Touch { fingerId = 1, position = new Vector2(600f, 20f), phase = TouchPhase.Moved });
+        Input.touches.Add(new Touch { fingerId = 2, phase = TouchPhase.Canceled });
         InputUtility.Update();
         Assert.Equal(2, InputUtility.GetTouchCount());
-        Assert.Equal(InputUtility.TouchState.Moved, InputUtility.GetTouchState(2));
-        Assert.Equal(10f, InputUtility.GetTouchPosition(2).x);
+        Assert.Equal(InputUtility.TouchState.Moved, InputUtility.GetTouchState(0));
+        Assert.Equal(600f, InputUtility.GetTouchPosition(0).x);
         Assert.Equal(InputUtility.TouchState.None, InputUtility.GetTouchState(1));
-        Assert.Equal(InputUtility.TouchState.None, InputUtility.GetTouchState(0));
+        Assert.Equal(InputUtility.TouchState.None, InputUtility.GetTouchState(2));
     }
 
     [Fact]
