@@ -15,9 +15,8 @@ public class BackScroll : MonoBehaviour
         // 指定X座標以下になったら再配置
         if (transform.position.x <= resetPositionX)
         {
-            // Snaps straight to startPositionX, so any overshoot past resetPositionX in that frame
-            // is dropped rather than carried over.
-            transform.position = new Vector3(startPositionX, transform.position.y, transform.position.z);
+            // The overshoot past resetPositionX is carried over, so the tiles keep their spacing.
+            transform.position = new Vector3(transform.position.x + startPositionX - resetPositionX, transform.position.y, transform.position.z);
         }
     }
 }

@@ -34,7 +34,7 @@ public class JobTests
         Assert.Equal(-1f, back.transform.position.x, 3);
         back.transform.position = new Vector3(-26.5f, 1f, 0f);
         Engine.Step(0.5f);
-        Assert.Equal((27f, 1f), (back.transform.position.x, back.transform.position.y));
+        Assert.Equal((26.5f, 1f), (back.transform.position.x, back.transform.position.y));
     }
 
     [Fact]
