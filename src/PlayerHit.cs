@@ -15,7 +15,7 @@ public class PlayerHit : MonoBehaviour
     private void OnCollisionEnter2D(Collision2D collision)
     {
         //TargetのTagはEnemy
-        if (collision.gameObject.CompareTag("Enemy"))
+        if (collision.gameObject.CompareTag("Enemy") && !ScoreManager.Instance.isGameOver)
         {
             //ゲームオーバーにする
             ScoreManager.Instance.isGameOver = true;
