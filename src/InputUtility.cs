@@ -14,7 +14,7 @@ public class InputUtility
     static InputUtility()
     {
         // switching the alternatives per the running environment
-        touchGetter_ = Application.isEditor ? new TouchGetterUsingMouse() as TouchGetter : new TouchGetterUsingTouch() as TouchGetter;
+        touchGetter_ = Application.isEditor ? new TouchGetterUsingMouse() as TouchGetter : new TouchGetterUsingTouch();
     }
 
     // -- definitions of the touch state --
