@@ -32,7 +32,7 @@ public class InputUtility
     }
 
     // -- interface to abstract States --
-    // Let me abstracting to give it in value as a UnityEngine Touch Phase to use  from anywhere on the Windows building as well.
+    // Gives the state as a value like UnityEngine's TouchPhase, so it can be used anywhere, Windows builds as well.
     private interface TouchGetter
     {
         TouchState GetTouchState(int index);
