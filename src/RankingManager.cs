@@ -4,7 +4,7 @@ using System.Linq;
 
 public static class RankingManager
 {
-    private const int MaxRank = 3;
+    public const int MaxRank = 3;
 
     public static void SaveNewScore(int newScore)
     {

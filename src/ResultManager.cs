@@ -17,7 +17,7 @@ public class ResultManager : MonoBehaviour
         currentScoreText.text = "Your Score\n" + final.ToString();
 
         // ランキング表示
-        for (int i = 0; i < rankingTexts.Length && i < 3; i++)
+        for (int i = 0; i < rankingTexts.Length && i < RankingManager.MaxRank; i++)
         {
             int savedScore = RankingManager.GetScoreAt(i);
             rankingTexts[i].text = $"{i + 1}位 : {savedScore}";
